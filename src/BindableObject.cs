@@ -15,7 +15,7 @@ namespace Zalsatec.Binding.Object
 		protected BindableObject()
 		{
 			var myType = GetType().GetTypeInfo();
-			var createHolderT = GetType().GetTypeInfo().GetMethod("CreateHolder", BindingFlags.NonPublic | BindingFlags.Instance);
+			var createHolderT = myType.GetMethod("CreateHolder", BindingFlags.NonPublic | BindingFlags.Instance);
 
 			foreach (var field in myType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public))
 			{
