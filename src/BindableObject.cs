@@ -56,7 +56,7 @@ namespace Zalsatec.Binding.Object
 
 		internal BindableHolder<TValue> GetBinder<TValue>(string name)
 		{
-			return ((BindableHolder<TValue>)propToField[name]);
+			return (BindableHolder<TValue>)propToField[name];
 		}
 
 
